@@ -192,7 +192,7 @@ namespace Epicurious.Controllers
                 update.phone = int.Parse(contact);
                 update.address = address;
                 update.city = city;
-                db.Entry(update).State = System.Data.EntityState.Modified;
+                db.Entry(update).State = System.Data.Entity.EntityState.Modified;
                 db.SaveChanges();
                 return RedirectToAction("../Home/myprofile");
 

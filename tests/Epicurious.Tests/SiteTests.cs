@@ -1,0 +1,88 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+
+namespace Epicurious.Tests;
+
+public class Site : IDisposable
+{
+    public readonly string Address;
+    readonly Process process;
+
+    public Site()
+    {
+        var root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+        File.Delete(root + "/src/Epicurious/App_Data/epicurious.db");
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+        listener.Stop();
+        Address = "http://localhost:" + port;
+        process = Process.Start("bash", new[] { root + "/start.sh", port });
+        for (var i = 0; i < 120; i++, Thread.Sleep(500))
+            try { if (new HttpClient().GetAsync(Address).Result.IsSuccessStatusCode) break; }
+            catch (AggregateException) { }
+    }
+
+    public void Dispose()
+    {
+        process.Kill(true);
+    }
+}
+
+public class SiteTests(Site site) : IClassFixture<Site>
+{
+    HttpClient Client() => new(new HttpClientHandler { CookieContainer = new() }) { BaseAddress = new(site.Address) };
+
+    static async Task<string> Go(HttpClient client, string url, string form = null)
+    {
+        var response = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded"));
+        return response.RequestMessage.RequestUri.AbsolutePath + " " + await response.Content.ReadAsStringAsync();
+    }
+
+    async Task<HttpClient> SignedIn(string name, string role)
+    {
+        var client = Client();
+        await Go(client, "/Home/Signupp", "fname=F&lname=L&pwd=pw&email=e&contact=5&address=A&city=C&role=" + role + "&uname=" + name);
+        await Go(client, "/Home/Signin", "pwd=pw&uname=" + name);
+        return client;
+    }
+
+    [Fact]
+    public async Task SignUpThenSignInLandsOnMyprofile()
+    {
+        var client = Client();
+        await Go(client, "/Home/Signupp", "fname=Ann&lname=Lee&uname=ann&pwd=secret&email=a@b&contact=123&address=A&city=Rome&role=u");
+        Assert.StartsWith("/Home/myprofile/", await Go(client, "/Home/Signin", "uname=ann&pwd=secret"));
+    }
+
+    [Fact]
+    public async Task AdminSignInLandsOnAdminHomeWhichOtherwiseSendsToLogin()
+    {
+        Assert.StartsWith("/Home/login", await Go(Client(), "/Admin/AdminIndex"));
+        Assert.Contains("<h1>Admin", await Go(await SignedIn("chef", "a"), "/Admin/AdminIndex"));
+    }
+
+    [Fact]
+    public async Task WrongPasswordOrUnknownRoleGoesBackToLogin()
+    {
+        await SignedIn("odd", "x");
+        Assert.StartsWith("/Home/login", await Go(Client(), "/Home/Signin", "uname=odd&pwd=pw"));
+        Assert.StartsWith("/Home/login", await Go(Client(), "/Home/Signin", "uname=odd&pwd=wrong"));
+    }
+
+    [Fact]
+    public async Task LogoutEndsTheSession()
+    {
+        var client = await SignedIn("leo", "u");
+        Assert.StartsWith("/ ", await Go(client, "/Home/Logout"));
+        Assert.StartsWith("/Home/myprofile", await Go(client, "/Home/generalinfo/1"));
+    }
+
+    [Fact]
+    public async Task ApiAnswersJsonNotFound()
+    {
+        Assert.Contains("{\"Message\":\"No HTTP resource was found", await Go(Client(), "/api/x"));
+    }
+}
