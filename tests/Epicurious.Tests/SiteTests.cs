@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Epicurious.Tests;
 
@@ -33,6 +34,9 @@ public class Site : IDisposable
 
 public class SiteTests(Site site) : IClassFixture<Site>
 {
+    const string Recipe = "int=I&recipeUnit=2&servingQuantity=4&ActiveTime=5m&TotalTime=9m&Name=Leek&Quantity=3&ingredU=g&recipetitle=";
+    const string Profile = "firstname=F&lastname=L&e=e&contact=7&address=A&city=C&n=";
+
     HttpClient Client() => new(new HttpClientHandler { CookieContainer = new() }) { BaseAddress = new(site.Address) };
 
     static async Task<string> Go(HttpClient client, string url, string form = null)
@@ -40,6 +44,8 @@ public class SiteTests(Site site) : IClassFixture<Site>
         var response = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded"));
         return response.RequestMessage.RequestUri.AbsolutePath + " " + await response.Content.ReadAsStringAsync();
     }
+
+    static string Id(string page, string pattern) => Regex.Match(page, pattern).Groups[1].Value;
 
     async Task<HttpClient> SignedIn(string name, string role)
     {
@@ -84,5 +90,50 @@ public class SiteTests(Site site) : IClassFixture<Site>
     public async Task ApiAnswersJsonNotFound()
     {
         Assert.Contains("{\"Message\":\"No HTTP resource was found", await Go(Client(), "/api/x"));
+    }
+
+    [Fact]
+    public async Task UserAddsARecipe()
+    {
+        var client = await SignedIn("cook", "u");
+        await Go(client, "/Home/addrecp", Recipe + "Soup");
+        Assert.Contains("Soup: I, 2, 4, 5m, 9m, Leek 3 g", await Go(client, "/Home/Myrecipe"));
+    }
+
+    [Fact]
+    public async Task UserUpdatesARecipe()
+    {
+        var client = await SignedIn("cook2", "u");
+        await Go(client, "/Home/addrecp", Recipe + "Stew");
+        var id = Id(await Go(client, "/Home/updateConfirm"), "(\\d+)\">Stew<");
+        Assert.Contains("value=\"Stew\"", await Go(client, "/Home/Updaterecipe/" + id));
+        await Go(client, "/Home/UpdateRecipeNow/" + id, Recipe.Replace("Leek", "Bean") + "Ragout");
+        Assert.Contains("Ragout: I, 2, 4, 5m, 9m, Bean 3 g", await Go(client, "/Home/Myrecipe"));
+    }
+
+    [Fact]
+    public async Task UserDeletesARecipe()
+    {
+        var client = await SignedIn("cook3", "u");
+        await Go(client, "/Home/addrecp", Recipe + "Gruel");
+        await Go(client, "/Home/deleterecipe/" + Id(await Go(client, "/Home/Delrecipe"), "(\\d+)\">Gruel<"));
+        Assert.DoesNotContain("Gruel", await Go(client, "/Home/Myrecipe"));
+    }
+
+    [Fact]
+    public async Task UserEditsProfile()
+    {
+        var client = await SignedIn("old", "u");
+        var id = Id(await Go(client, "/Home/Myprofile"), "generalinfo/(\\d+)");
+        Assert.Contains("value=\"old\"", await Go(client, "/Home/generalinfo/" + id));
+        await Go(client, "/Home/UpdateProfileNow/" + id, Profile + "new");
+        Assert.StartsWith("/Home/myprofile/", await Go(Client(), "/Home/Signin", "uname=new&pwd=pw"));
+    }
+
+    [Fact]
+    public async Task SitePagesOpen()
+    {
+        foreach (var page in "Home/Settings Home/Changepassword Home/Review Home/Forgotpass Home/View1".Split(' '))
+            Assert.Contains("<h1>", await Go(Client(), "/" + page));
     }
 }
