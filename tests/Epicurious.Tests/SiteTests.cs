@@ -35,6 +35,7 @@ public class Site : IDisposable
 public class SiteTests(Site site) : IClassFixture<Site>
 {
     const string Recipe = "int=I&recipeUnit=2&servingQuantity=4&ActiveTime=5m&TotalTime=9m&Name=Leek&Quantity=3&ingredU=g&recipetitle=";
+    const string AdminRecipe = "int=I&unit=2&sq=4&ActiveTime=5m&TotalTime=9m&name=Leek&quant=3&unit2=g&title=";
     const string Profile = "firstname=F&lastname=L&e=e&contact=7&address=A&city=C&n=";
 
     HttpClient Client() => new(new HttpClientHandler { CookieContainer = new() }) { BaseAddress = new(site.Address) };
@@ -131,9 +132,47 @@ public class SiteTests(Site site) : IClassFixture<Site>
     }
 
     [Fact]
+    public async Task AdminAddsARecipe()
+    {
+        var client = await SignedIn("chef2", "a");
+        await Go(client, "/Admin/addrecp", AdminRecipe + "Pie");
+        Assert.Contains(">Pie<", await Go(client, "/Admin/Admindel"));
+    }
+
+    [Fact]
+    public async Task AdminUpdatesARecipe()
+    {
+        var client = await SignedIn("chef3", "a");
+        await Go(client, "/Admin/addrecp", AdminRecipe + "Tart");
+        var id = Id(await Go(client, "/Admin/updateConfirm"), "(\\d+)\">Tart<");
+        await Go(client, "/Admin/UpdateRecipe/" + id, Recipe.Replace("Leek", "Pear") + "Flan");
+        Assert.Contains("value=\"Pear\"", await Go(client, "/Admin/Adminupdate/" + id));
+    }
+
+    [Fact]
+    public async Task AdminDeletesARecipe()
+    {
+        var client = await SignedIn("chef4", "a");
+        await Go(client, "/Admin/addrecp", AdminRecipe + "Crumble");
+        await Go(client, "/Admin/DeleteItem/" + Id(await Go(client, "/Admin/Admindel"), "(\\d+)\">Crumble<"));
+        Assert.DoesNotContain("Crumble", await Go(client, "/Admin/Admindel"));
+    }
+
+    [Fact]
+    public async Task AdminEditsOwnProfile()
+    {
+        var client = await SignedIn("boss", "a");
+        var id = Id(await Go(client, "/Admin/AdminIndex"), "AdminProf/(\\d+)");
+        Assert.StartsWith("/Home/login", await Go(Client(), "/Admin/AdminProf/" + id));
+        Assert.Contains("value=\"boss\"", await Go(client, "/Admin/AdminProf/" + id));
+        await Go(client, "/Admin/UpdateProfileNow2/" + id, Profile + "chief");
+        Assert.StartsWith("/admin/adminIndex/", await Go(Client(), "/Home/Signin", "uname=chief&pwd=pw"));
+    }
+
+    [Fact]
     public async Task SitePagesOpen()
     {
-        foreach (var page in "Home/Settings Home/Changepassword Home/Review Home/Forgotpass Home/View1".Split(' '))
+        foreach (var page in "Home/Settings Home/Changepassword Home/Review Home/Forgotpass Home/View1 Admin/Index Admin/AdminChangePass Admin/Adminsearch Admin/pages_calendar Admin/pages_social Admin/pages_timeline PublicUser/Index PublicUser/Calendar PublicUser/Chefs PublicUser/Contacts PublicUser/Courses PublicUser/Recipes PublicUser/Videos".Split(' '))
             Assert.Contains("<h1>", await Go(Client(), "/" + page));
     }
 }
