@@ -36,14 +36,14 @@ public class SiteTests(Site site) : IClassFixture<Site>
 {
     const string Recipe = "int=I&recipeUnit=2&servingQuantity=4&ActiveTime=5m&TotalTime=9m&Name=Leek&Quantity=3&ingredU=g&recipetitle=";
     const string AdminRecipe = "int=I&unit=2&sq=4&ActiveTime=5m&TotalTime=9m&name=Leek&quant=3&unit2=g&title=";
-    const string Profile = "firstname=F&lastname=L&e=e&contact=7&address=A&city=C&n=";
+    const string Profile = "firstname=F&lastname=L&e=e&contact=9876543210&address=A&city=C&n=";
 
     HttpClient Client() => new(new HttpClientHandler { CookieContainer = new() }) { BaseAddress = new(site.Address) };
 
     static async Task<string> Go(HttpClient client, string url, string form = null)
     {
         var response = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded"));
-        return response.RequestMessage.RequestUri.AbsolutePath + " " + await response.Content.ReadAsStringAsync();
+        return response.RequestMessage.RequestUri.PathAndQuery + " " + await response.Content.ReadAsStringAsync();
     }
 
     static string Id(string page, string pattern) => Regex.Match(page, pattern).Groups[1].Value;
@@ -60,8 +60,8 @@ public class SiteTests(Site site) : IClassFixture<Site>
     public async Task SignUpThenSignInLandsOnMyprofile()
     {
         var client = Client();
-        await Go(client, "/Home/Signupp", "fname=Ann&lname=Lee&uname=ann&pwd=secret&email=a@b&contact=123&address=A&city=Rome&role=u");
-        Assert.StartsWith("/Home/myprofile/", await Go(client, "/Home/Signin", "uname=ann&pwd=secret"));
+        await Go(client, "/Home/Signupp", "fname=Ann&lname=Lee&uname=ann&pwd=secret&email=a@b&contact=9876543210&address=A&city=Rome&role=u");
+        Assert.StartsWith("/Home/myprofile ", await Go(client, "/Home/Signin", "uname=ann&pwd=secret"));
     }
 
     [Fact]
@@ -98,7 +98,10 @@ public class SiteTests(Site site) : IClassFixture<Site>
     {
         var client = await SignedIn("cook", "u");
         await Go(client, "/Home/addrecp", Recipe + "Soup");
-        Assert.Contains("Soup: I, 2, 4, 5m, 9m, Leek 3 g", await Go(client, "/Home/Myrecipe"));
+        await Go(Client(), "/Home/addrecp", Recipe + "Junk");
+        var page = await Go(client, "/Home/Myrecipe");
+        Assert.Contains("Soup: I, 2, 4, 5m, 9m, Leek 3 g", page);
+        Assert.DoesNotContain("Junk", page);
     }
 
     [Fact]
@@ -109,6 +112,7 @@ public class SiteTests(Site site) : IClassFixture<Site>
         var id = Id(await Go(client, "/Home/updateConfirm"), "(\\d+)\">Stew<");
         Assert.Contains("value=\"Stew\"", await Go(client, "/Home/Updaterecipe/" + id));
         await Go(client, "/Home/UpdateRecipeNow/" + id, Recipe.Replace("Leek", "Bean") + "Ragout");
+        await Go(Client(), "/Home/UpdateRecipeNow/" + id, Recipe + "Junk");
         Assert.Contains("Ragout: I, 2, 4, 5m, 9m, Bean 3 g", await Go(client, "/Home/Myrecipe"));
     }
 
@@ -117,7 +121,10 @@ public class SiteTests(Site site) : IClassFixture<Site>
     {
         var client = await SignedIn("cook3", "u");
         await Go(client, "/Home/addrecp", Recipe + "Gruel");
-        await Go(client, "/Home/deleterecipe/" + Id(await Go(client, "/Home/Delrecipe"), "(\\d+)\">Gruel<"));
+        var id = Id(await Go(client, "/Home/Delrecipe"), "(\\d+)\">Gruel<");
+        await Go(Client(), "/Home/deleterecipe/" + id);
+        Assert.Contains("Gruel", await Go(client, "/Home/Myrecipe"));
+        await Go(client, "/Home/deleterecipe/" + id);
         Assert.DoesNotContain("Gruel", await Go(client, "/Home/Myrecipe"));
     }
 
@@ -128,7 +135,8 @@ public class SiteTests(Site site) : IClassFixture<Site>
         var id = Id(await Go(client, "/Home/Myprofile"), "generalinfo/(\\d+)");
         Assert.Contains("value=\"old\"", await Go(client, "/Home/generalinfo/" + id));
         await Go(client, "/Home/UpdateProfileNow/" + id, Profile + "new");
-        Assert.StartsWith("/Home/myprofile/", await Go(Client(), "/Home/Signin", "uname=new&pwd=pw"));
+        await Go(Client(), "/Home/UpdateProfileNow/" + id, Profile + "junk");
+        Assert.StartsWith("/Home/myprofile ", await Go(Client(), "/Home/Signin", "uname=new&pwd=pw"));
     }
 
     [Fact]
@@ -136,7 +144,10 @@ public class SiteTests(Site site) : IClassFixture<Site>
     {
         var client = await SignedIn("chef2", "a");
         await Go(client, "/Admin/addrecp", AdminRecipe + "Pie");
-        Assert.Contains(">Pie<", await Go(client, "/Admin/Admindel"));
+        await Go(Client(), "/Admin/addrecp", AdminRecipe + "Junk");
+        var page = await Go(client, "/Admin/Admindel");
+        Assert.Contains(">Pie<", page);
+        Assert.DoesNotContain("Junk", page);
     }
 
     [Fact]
@@ -146,6 +157,7 @@ public class SiteTests(Site site) : IClassFixture<Site>
         await Go(client, "/Admin/addrecp", AdminRecipe + "Tart");
         var id = Id(await Go(client, "/Admin/updateConfirm"), "(\\d+)\">Tart<");
         await Go(client, "/Admin/UpdateRecipe/" + id, Recipe.Replace("Leek", "Pear") + "Flan");
+        await Go(Client(), "/Admin/UpdateRecipe/" + id, Recipe + "Junk");
         Assert.Contains("value=\"Pear\"", await Go(client, "/Admin/Adminupdate/" + id));
     }
 
@@ -154,7 +166,10 @@ public class SiteTests(Site site) : IClassFixture<Site>
     {
         var client = await SignedIn("chef4", "a");
         await Go(client, "/Admin/addrecp", AdminRecipe + "Crumble");
-        await Go(client, "/Admin/DeleteItem/" + Id(await Go(client, "/Admin/Admindel"), "(\\d+)\">Crumble<"));
+        var id = Id(await Go(client, "/Admin/Admindel"), "(\\d+)\">Crumble<");
+        await Go(Client(), "/Admin/DeleteItem/" + id);
+        Assert.Contains("Crumble", await Go(client, "/Admin/Admindel"));
+        await Go(client, "/Admin/DeleteItem/" + id);
         Assert.DoesNotContain("Crumble", await Go(client, "/Admin/Admindel"));
     }
 
@@ -166,7 +181,8 @@ public class SiteTests(Site site) : IClassFixture<Site>
         Assert.StartsWith("/Home/login", await Go(Client(), "/Admin/AdminProf/" + id));
         Assert.Contains("value=\"boss\"", await Go(client, "/Admin/AdminProf/" + id));
         await Go(client, "/Admin/UpdateProfileNow2/" + id, Profile + "chief");
-        Assert.StartsWith("/admin/adminIndex/", await Go(Client(), "/Home/Signin", "uname=chief&pwd=pw"));
+        await Go(Client(), "/Admin/UpdateProfileNow2/" + id, Profile + "junk");
+        Assert.StartsWith("/admin/adminIndex ", await Go(Client(), "/Home/Signin", "uname=chief&pwd=pw"));
     }
 
     [Fact]

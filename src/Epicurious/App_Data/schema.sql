@@ -1,4 +1,4 @@
-CREATE TABLE epicuser (Id INTEGER PRIMARY KEY, firstname nvarchar, lastname nvarchar, username nvarchar, password nvarchar, email nvarchar, phone int, address nvarchar, city nvarchar, role nvarchar);
+CREATE TABLE epicuser (Id INTEGER PRIMARY KEY, firstname nvarchar, lastname nvarchar, username nvarchar, password nvarchar, email nvarchar, phone integer, address nvarchar, city nvarchar, role nvarchar);
 CREATE TABLE userdata (userdataID INTEGER PRIMARY KEY, Id int REFERENCES epicuser (Id), recTotal nvarchar);
 CREATE TABLE epicrecipe (recipeid INTEGER PRIMARY KEY, userdataID int REFERENCES userdata (userdataID), recipeTitle nvarchar, Introduction nvarchar, recipeUnit int, servingQuantity nvarchar, activeTime nvarchar, totaltime nvarchar, ingredName nvarchar, ingredQuantity int, ingredUnit nvarchar);
 CREATE TABLE epicadminrec (recid INTEGER PRIMARY KEY, Id int REFERENCES epicuser (Id), recTitle nvarchar, recIntroduction nvarchar, recUnit int, recservingQuantity nvarchar, recactiveTime nvarchar, rectotaltime nvarchar, recingredName nvarchar, recingredQuantity int, recingredUnit nvarchar);

@@ -40,6 +40,10 @@ namespace Epicurious.Controllers
         }
         public ActionResult addrecp(string id)
         {
+            if (Session["AId"] == null)
+            {
+                return RedirectToAction("../Home/login");
+            }
             epicadminrec e = new epicadminrec();
 
             string recipetitle = Request["title"];
@@ -85,6 +89,10 @@ namespace Epicurious.Controllers
         }
         public ActionResult DeleteItem(int id)
         {
+            if (Session["AId"] == null)
+            {
+                return RedirectToAction("../Home/login");
+            }
             var del = db.epicadminrecs.Find(id);
             db.epicadminrecs.Remove(del);
             db.SaveChanges();
@@ -107,6 +115,10 @@ namespace Epicurious.Controllers
 
         public ActionResult UpdateRecipe(int id)
         {
+            if (Session["AId"] == null)
+            {
+                return RedirectToAction("../Home/login");
+            }
             epicadminrec update = db.epicadminrecs.Find(id);
 
             string recipetitle = Request["recipetitle"];
@@ -156,12 +168,16 @@ namespace Epicurious.Controllers
 
         public ActionResult UpdateProfileNow2(int id, string firstname, string lastname, string n, string e, string contact, string address, string city)
         {
+            if (!id.Equals(Session["AId"]))
+            {
+                return RedirectToAction("../../Admin/adminIndex");
+            }
             var update = db.epicusers.FirstOrDefault(x => x.Id == id);
             update.firstname = firstname;
             update.lastname = lastname;
             update.username = n;
             update.email = e;
-            update.phone = int.Parse(contact);
+            update.phone = long.Parse(contact);
             update.address = address;
             update.city = city;
             db.Entry(update).State = System.Data.Entity.EntityState.Modified;

@@ -34,7 +34,7 @@ namespace Epicurious.Controllers
                 {
                     Session["Uusername"] = log.username;
                     Session["UId"] = log.Id;
-                    return RedirectToAction("../Home/myprofile", log);
+                    return RedirectToAction("../Home/myprofile");
                    
                 }
 
@@ -42,7 +42,7 @@ namespace Epicurious.Controllers
                 {
                     Session["Ausername"] = log.username;
                     Session["AId"] = log.Id;
-                    return RedirectToAction("../admin/adminIndex", log);
+                    return RedirectToAction("../admin/adminIndex");
 
                 }
                     else
@@ -68,7 +68,7 @@ namespace Epicurious.Controllers
             string username = Request["uname"];
             string password = Request["pwd"];
             string email = Request["email"];
-            int phone = int.Parse(Request["contact"]);
+            long phone = long.Parse(Request["contact"]);
             string address = Request["address"];
             string city = Request["city"];
             string role = Request["role"];
@@ -99,6 +99,10 @@ namespace Epicurious.Controllers
 
         public ActionResult addrecp(string id)
         {
+            if (Session["UId"] == null)
+            {
+                return RedirectToAction("../Home/login");
+            }
             epicrecipe e = new epicrecipe();
 
             string recipetitle = Request["recipetitle"];
@@ -184,12 +188,16 @@ namespace Epicurious.Controllers
 
         public ActionResult UpdateProfileNow(int id, string firstname, string lastname, string n, string e, string contact, string address, string city)
         {
+                if (!id.Equals(Session["UId"]))
+                {
+                    return RedirectToAction("../Home/myprofile");
+                }
                 var update = db.epicusers.FirstOrDefault(x => x.Id == id);
                 update.firstname = firstname;
                 update.lastname = lastname;
                 update.username = n;
                 update.email = e;
-                update.phone = int.Parse(contact);
+                update.phone = long.Parse(contact);
                 update.address = address;
                 update.city = city;
                 db.Entry(update).State = System.Data.Entity.EntityState.Modified;
@@ -207,6 +215,10 @@ namespace Epicurious.Controllers
 
         public ActionResult deleterecipe(int id)
         {
+            if (Session["UId"] == null)
+            {
+                return RedirectToAction("../Home/login");
+            }
             var del = db.epicrecipes.Find(id);
             db.epicrecipes.Remove(del);
             db.SaveChanges();
@@ -230,6 +242,10 @@ namespace Epicurious.Controllers
 
         public ActionResult UpdateRecipeNow(int id)
         {
+                if (Session["UId"] == null)
+                {
+                    return RedirectToAction("../Home/login");
+                }
                 epicrecipe update = db.epicrecipes.Find(id);
 
                 string recipetitle = Request["recipetitle"];

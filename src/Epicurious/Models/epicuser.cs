@@ -17,7 +17,7 @@ namespace Epicurious.Models
         public string username { get; set; }
         public string password { get; set; }
         public string email { get; set; }
-        public Nullable<int> phone { get; set; }
+        public Nullable<long> phone { get; set; }
         public string address { get; set; }
         public string city { get; set; }
         public string role { get; set; }
